@@ -66,9 +66,9 @@ namespace DRADEREX.File
 		public string readParameter(string param) 
 		{			
 			int idx = 0;
-			// cix stays 0 when no line matches, so setParameter on an unknown key overwrites the
-			// first line of the file instead of adding one.
-			cix = 0;
+			// cix stays -1 when no line matches, so setParameter on an unknown key adds it as
+			// the last line of the file.
+			cix = -1;
 			if (!fileOpError) 
 			{
 				char[] delimChar = null;
@@ -80,10 +80,10 @@ namespace DRADEREX.File
 				paramValue ="";
 				while (myEnumerator.MoveNext()) 
 				{
-					tokens = myEnumerator.Current.ToString().Split(delimChar);
+					tokens = myEnumerator.Current.ToString().Split(delimChar, 2);
 					
-					// Split breaks on every '=', so tokens[1] holds only the text up to a second
-					// '='. With several matching lines the last one wins for both value and cix.
+					// Split breaks at the first '=' only, so tokens[1] holds the whole value.
+					// With several matching lines the last one wins for both value and cix.
 					if ((tokens.Length > 1)&&(tokens[0] == param)) 
 					{
 						cix = idx;
@@ -112,6 +112,11 @@ namespace DRADEREX.File
 			//readParameter calls readParamter method ensuring cix is up to date
 			readParameter(param);
 			string paramvalue = param + "=" + value;
+			if (cix < 0) 
+			{
+				fileLines.Add(paramvalue);
+				return;
+			}
 			fileLines.RemoveAt(cix);
 			fileLines.Insert(cix,paramvalue);
 		}// end of setParameter method
@@ -244,8 +249,15 @@ namespace DRADEREX.File
 			lstArr = ReadList(listName);//this will take all lines between [+listName] and [listName+]
 			lstArr.TrimToSize();
 			// The count is finishReplaceIx minus startReplaceIx, so both markers stay in place and
-			// only the old entries are replaced. If the list is not found, both indexes are 0 and
-			// nothing is removed, so the new entries go in at the top of the file.
+			// only the old entries are replaced. If the list is not found, startReplaceIx stays 0
+			// and the list is added with both markers at the end of the file.
+			if (startReplaceIx == 0) 
+			{
+				fileLines.Add("[+"+listName+"]");
+				fileLines.AddRange(arrayList);
+				fileLines.Add("["+listName+"+]");
+				return;
+			}
 			fileLines.RemoveRange(startReplaceIx,(finishReplaceIx-startReplaceIx));//removes the lines between the indexes
 			
 			//adds the string array to the list retured from readList which contains the list
