@@ -160,7 +160,7 @@ namespace DRADEREX.File
 				System.IO.File.Copy(file,backupfile);
 				System.IO.File.Delete(file);
 
-				StreamWriter sw = System.IO.File.CreateText(file);
+				using StreamWriter sw = System.IO.File.CreateText(file);
 
 				IEnumerator myEnumerator = fileLines.GetEnumerator();
 				while (myEnumerator.MoveNext()) 
@@ -223,6 +223,9 @@ namespace DRADEREX.File
 						{     
 							enumeratorStart = true;
 							startReplaceIx = idx + 1;
+							// finishReplaceIx counts on from here, so without a finish marker the list
+							// runs to the end of the file.
+							finishReplaceIx = startReplaceIx;
 						}//end of check start
 
 						idx++;
